@@ -130,7 +130,7 @@ namespace UnityEngine
             c.gameObject = this;
             c.name = name;
             components.Add(c);
-            if (activeInHierarchy && Host.building == 0)
+            if (transform != null && activeInHierarchy && Host.building == 0)
             {
                 Host.WakeComponent(c);
             }
