@@ -9,12 +9,14 @@ public enum UIPanelType
 }
 
 /// <summary>
-/// A panel that UIManager stacks. Subclasses override what they need.
+/// A panel that UIManager stacks. By default it shows when pushed and hides when popped;
+/// subclasses override what they need.
 /// </summary>
 public class BasePanel : MonoBehaviour
 {
     public virtual void OnShow()
     {
+        gameObject.SetActive(true);
     }
 
     public virtual void OnPause()
@@ -27,5 +29,6 @@ public class BasePanel : MonoBehaviour
 
     public virtual void OnClose()
     {
+        gameObject.SetActive(false);
     }
 }

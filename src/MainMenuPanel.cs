@@ -122,6 +122,7 @@ public class MainMenuPanel : BasePanel
     /// </summary>
     public void SkillBtnClick()
     {
+        UIManager.Instance.PushPanel(UIPanelType.Skill);
     }
 
 
@@ -168,11 +169,13 @@ public class MainMenuPanel : BasePanel
             PlayerPrefs.SetInt("Level" + index.ToString(), 1);
             if (index == 1)
             {
-                // Sets the stored gold to 1000 rather than adding to it.
+                // Sets the gold to 1000, held and stored, rather than adding to it.
+                DataManager.goldNum = 1000;
                 PlayerPrefs.SetInt("Gold", 1000);
             }
             if(index == 2)
             {
+                DataManager.dimandNum = 100;
                 PlayerPrefs.SetInt("Dimond", 100);
             }
             
