@@ -288,10 +288,5 @@ namespace UnityEngine
         {
             return (float)Math.Tan(f);
         }
-
-        public static float Min(float a, float b)
-        {
-            return a < b ? a : b;
-        }
     }
 }
