@@ -200,12 +200,9 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             T c = GetComponent<T>();
-            foreach (Transform child in transform.children)
+            for (int i = 0; c == null && i < transform.children.Count; i++)
             {
-                if (c == null)
-                {
-                    c = child.GetComponentInChildren<T>();
-                }
+                c = transform.children[i].GetComponentInChildren<T>();
             }
             return c;
         }
