@@ -14,6 +14,10 @@ public class SceneFadeInOut : MonoBehaviour
     /// that scene's name.
     /// </summary>
     private static string sceneName = string.Empty;
+    /// <summary>
+    /// The current scene's fader. Each scene's Awake sets it.
+    /// </summary>
+    private static SceneFadeInOut Instance;
     private float fadeSpeed = 2;
     public float fadeTimer = 0f;
     public bool sceneStarting = false;         // Scene == start
@@ -23,6 +27,7 @@ public class SceneFadeInOut : MonoBehaviour
 
     void Awake()
     {
+        Instance = this;
         _image = GetComponent<Image>();
         sceneName = SceneManager.GetActiveScene().name;
         _image.enabled = false;
@@ -114,9 +119,11 @@ public class SceneFadeInOut : MonoBehaviour
             aop.completed += (operation) =>
             {
                 // sceneStarting is set only when loading completes. Until then the screen stays
-                // black.
-                sceneStarting = true;
-                transform.Find("LoadText").gameObject.SetActive(false);
+                // black. This fader went with its scene, so the new scene's one shows black and
+                // fades in.
+                Instance._image.enabled = true;
+                Instance.sceneStarting = true;
+                Instance.transform.Find("LoadText").gameObject.SetActive(false);
             };
         }
     }
