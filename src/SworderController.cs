@@ -101,7 +101,11 @@ public class SworderController : MonoBehaviour
 
     void DoRotate(float h, float v)
     {
-        transform.rotation = Quaternion.LookRotation(new Vector3(h, 0, v));
+        // A released stick gives no direction: the player keeps facing the way it ran.
+        if (h != 0 || v != 0)
+        {
+            transform.rotation = Quaternion.LookRotation(new Vector3(h, 0, v));
+        }
     }
 
     //Idle
