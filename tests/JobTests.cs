@@ -71,6 +71,8 @@ public class JobTests : Play
         Assert.True(Shown("LoadText"));
         Do("wait 0.1");
         Assert.Equal("Level1", Scene);
+        Assert.True(Host.Find("Fade").GetComponent<Image>().enabled);
+        Do("wait 0.5");
         Assert.False(Host.Find("Fade").GetComponent<Image>().enabled);
     }
 
@@ -101,6 +103,7 @@ public class JobTests : Play
         Assert.InRange(Player.transform.position.x, 2.8f, 3.1f);
         Assert.InRange((Player.transform.rotation * new Vector3(0, 0, 1)).x, 0.99f, 1.01f);
         Do("release Joystick", "wait 0.1");
+        Assert.InRange((Player.transform.rotation * new Vector3(0, 0, 1)).x, 0.99f, 1.01f);
         float x = Player.transform.position.x;
         Do("wait 0.5");
         Assert.Equal(GameManager.PlayerState.Idle, Player.GetComponent<SworderController>().playerState);
