@@ -6,10 +6,10 @@ public class PlayEffect : MonoBehaviour
 
     private void Update()
     {
-        // The trail is advanced every frame using Time.time. The step passed is
-        // Time.fixedDeltaTime, not the frame delta.
-        trail.Itterate(Time.time);
-        trail.UpdateTrail(Time.time, Time.fixedDeltaTime);
+        // The trail takes new points only between StartEffect and StopEffect (0 adds none, as in
+        // AttackController) and is updated every frame by the frame delta.
+        trail.Itterate(playTrail ? Time.time : 0);
+        trail.UpdateTrail(Time.time, Time.deltaTime);
     }
 
     //攻击刀光结束
