@@ -168,6 +168,10 @@ public class AttackController : AnimatorBase
     public void RemoveNearByEnemy(EnemyCommon enemy)
     {
         nearEnemys.Remove(enemy);
+        if (nearEnemy == enemy)
+        {
+            nearEnemy = null;
+        }
     }
 
     void ResetState()
