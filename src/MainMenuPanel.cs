@@ -32,8 +32,7 @@ public class MainMenuPanel : BasePanel
     private string sceneName;
 
     /// <summary>
-    /// Lines are shown in order, one per dialogue click. DialogClick's limits (3 and 4) must match
-    /// these array lengths.
+    /// Lines are shown in order, one per dialogue click.
     /// </summary>
     string[] talks1 = { "哎呀,竟然有个人闯进来了!", "没想到你的勇气那么大.","既然来了,就送你个礼物吧!"};
     string[] talks2 = { "这里是世外仙境", "谁人胆敢闯进来?", "还敢拿我宝藏?","既然来了,就别走了!" };
@@ -65,11 +64,10 @@ public class MainMenuPanel : BasePanel
         // Health is shown against a fixed maximum of 1000. For example, hp 250 gives text "250"
         // and a bar fill of 0.25.
         float maxHp = 1000f;
-        float temp = PlayerStatusManager.Instance.hp;
-        hpText.text = ((int)temp).ToString();
+        float hp = PlayerStatusManager.Instance.hp;
+        hpText.text = ((int)hp).ToString();
 
-        float amount = temp / maxHp;
-        hpBar.fillAmount = amount;
+        hpBar.fillAmount = hp / maxHp;
 
         small.text = DataManager.smallDrugNum.ToString();
         big.text = DataManager.bigDrugNum.ToString();
@@ -130,9 +128,9 @@ public class MainMenuPanel : BasePanel
     {
         if (sceneName == "Level1")
         {
-            // talkMark reaches 3 only after the last line has been shown. The next click then
-            // closes the dialogue.
-            if (talkMark >= 3)
+            // talkMark reaches the number of lines only after the last one has been shown. The
+            // next click then closes the dialogue.
+            if (talkMark >= talks1.Length)
             {
                 dialog.SetActive(false);
                 reward.SetActive(true);
@@ -146,7 +144,7 @@ public class MainMenuPanel : BasePanel
 
         if (sceneName == "Level2")
         {
-            if(talkMark >= 4)
+            if(talkMark >= talks2.Length)
             {
                 dialog.SetActive(false);
                 reward.SetActive(true);
