@@ -15,8 +15,7 @@ public class ShopUI : MonoBehaviour
     {
         // marks[0] and marks[1] highlight sword 0 or sword 1. selectSwordIndex is expected to be 0
         // or 1.
-        int temp = DataManager.selectSwordIndex;
-        bool check = temp == 0 ? true : false;
+        bool check = DataManager.selectSwordIndex == 0;
         marks[0].SetActive(check);
         marks[1].SetActive(!check);
     }
@@ -33,24 +32,24 @@ public class ShopUI : MonoBehaviour
         dimond.text = DataManager.dimandNum.ToString();
     }
 
-    public void SwordBtnClick(int check)
+    public void SwordBtnClick(int index)
     {
         AudioManager.Instance.PlayerBtnSound();
         // Choosing the equipped sword charges nothing.
-        if(check == DataManager.selectSwordIndex)
+        if(index == DataManager.selectSwordIndex)
         {
             Toast.Instance.ShowToast("这件装备已经穿在身上了!");
             return;
         }
 
-        if(check == 0)
+        if(index == 0)
         {
             // Sword 0 costs 136 gold. For example, 200 gold leaves 64 after purchase.
             if (DataManager.goldNum - 136 >= 0)
             {
-                DataManager.selectSwordIndex = check;
+                DataManager.selectSwordIndex = index;
                 DataManager.goldNum -= 136;
-                bool temp = check == 0 ? true : false;
+                bool temp = index == 0;
                 marks[0].SetActive(temp);
                 marks[1].SetActive(!temp);
                 Toast.Instance.ShowToast("购买成功,自动装备");
@@ -62,14 +61,14 @@ public class ShopUI : MonoBehaviour
             }
         }
         
-        if(check == 1)
+        if(index == 1)
         {
             // Sword 1 costs 88 diamonds and is equipped as soon as it is bought.
             if(DataManager.dimandNum - 88 >= 0)
             {
-                DataManager.selectSwordIndex = check;
+                DataManager.selectSwordIndex = index;
                 DataManager.dimandNum -= 88;
-                bool temp = check == 0 ? true : false;
+                bool temp = index == 0;
                 marks[0].SetActive(temp);
                 marks[1].SetActive(!temp);
                 Toast.Instance.ShowToast("购买成功,自动装备");
