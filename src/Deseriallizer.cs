@@ -53,7 +53,6 @@ public class Deseriallizer
                 {
                     info += " = " + item.Attributes["value"].InnerText;
                 }
-                info = info + string.Empty;
 
                 Iterator(item, ref info);
             }

@@ -27,13 +27,12 @@ public class EnemyHpBar : MonoBehaviour
         Vector2 pos = new Vector2(fixPosition.x * Screen.width, fixPosition.y * Screen.height);
         UIPos.anchoredPosition = pos;
         // The maximum is fixed at 1000 to match the default life, so life 350 fills 0.35.
-        float tempMax = 1000;
-        float tempNum = m_Owner.life;
-        float scaleFactor = tempNum / tempMax;
-        bar.fillAmount = scaleFactor;
+        float maxLife = 1000;
+        float life = m_Owner.life;
+        bar.fillAmount = life / maxLife;
         // The bar destroys itself once the owner's life reaches zero, ahead of the owner's own
         // delayed destroy.
-        if (tempNum <= 0)
+        if (life <= 0)
         {
             Destroy(this.gameObject);
         }

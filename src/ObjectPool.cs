@@ -52,7 +52,6 @@ public class ObjectPool<T> where T : class, new()
         // is still decremented.
         if (m_Pool.Count >= m_MaxCount && m_MaxCount > 0)
         {
-            obj = null;
             return false;
         }
         m_Pool.Push(obj);

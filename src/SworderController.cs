@@ -67,22 +67,16 @@ public class SworderController : MonoBehaviour
     //player use Input to control  
     Vector3 KeyControl(float h, float v)
     {
-        Vector3 motion = Vector3.zero;
-
         // Stick input is scaled by runSpeed and frame time, so full stick at 60 fps moves 0.1
         // units per frame. The y component is always 0.
-        motion = new Vector3(h * runSpeed * Time.deltaTime, 0, v * runSpeed * Time.deltaTime);
-        return motion;
+        return new Vector3(h * runSpeed * Time.deltaTime, 0, v * runSpeed * Time.deltaTime);
     }
 
     //逻辑
     //Move
     void DoMove(float h, float v)
     {
-        Vector3 motion = Vector3.zero;
-
-        Vector3 keyMotion = KeyControl(h, v);
-        motion = keyMotion;
+        Vector3 motion = KeyControl(h, v);
         //look at 
         DoRotate(h, v);
         Move(motion);
