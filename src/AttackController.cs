@@ -200,15 +200,15 @@ public class AttackController : AnimatorBase
         {
             nearEnemys.Add(enemy);
         }
-        EnemyCommon enemyn = enemy;
+        EnemyCommon nearest = enemy;
         foreach (var item in nearEnemys)
         {
-            if (item.dis < enemyn.dis)
+            if (item.dis < nearest.dis)
             {
-                enemyn = item;
+                nearest = item;
             }
         }
-        nearEnemy = enemyn;
+        nearEnemy = nearest;
     }
     
     void Start()
