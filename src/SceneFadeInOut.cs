@@ -7,7 +7,6 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class SceneFadeInOut : MonoBehaviour
 {
-                                                                       // Image
     private Image _image;
     /// <summary>
     /// Static so the static DoChangeScene can compare against it. Each scene's Awake sets it to
@@ -20,8 +19,8 @@ public class SceneFadeInOut : MonoBehaviour
     private static SceneFadeInOut Instance;
     private float fadeSpeed = 2;
     public float fadeTimer = 0f;
-    public bool sceneStarting = false;         // Scene == start
-    public static bool sceneEnding = false;        // Scene == End    
+    public bool sceneStarting = false;
+    public static bool sceneEnding = false;
 
 
 
