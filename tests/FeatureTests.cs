@@ -4,12 +4,12 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of DESIGN.md, played as a player plays it.
+/// One test a feature of the game, played as a player plays it.
 /// </summary>
-public class JobTests : Play
+public class FeatureTests : Play
 {
     [Fact]
-    public void Job01_LoginStartsAndExitGoesToThePhone()
+    public void LoginStartsAndExitGoesToThePhone()
     {
         Assert.Contains("currentActivity.tuichu()", Do("click ExitBtn"));
         Do("click StartBtn", "wait 1");
@@ -17,7 +17,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job02_MainMenuShowsSavedMoneyAndLeadsOn()
+    public void MainMenuShowsSavedMoneyAndLeadsOn()
     {
         PlayerPrefs.SetInt("Gold", 500);
         PlayerPrefs.SetInt("Dimond", 30);
@@ -35,7 +35,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job03_ShopSellsSwordsAndPotions()
+    public void ShopSellsSwordsAndPotions()
     {
         PlayerPrefs.SetInt("Gold", 1000);
         PlayerPrefs.SetInt("Dimond", 100);
@@ -53,7 +53,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job04_SettingsChangeVolumesAtOnceAndBackSavesThem()
+    public void SettingsChangeVolumesAtOnceAndBackSavesThem()
     {
         Do("click StartBtn", "wait 1", "click SettingBtn", "slide SoundSlider 0.3", "slide MusicSlider 0.6");
         Assert.Equal(0.6f, AudioManager.Instance.musicV);
@@ -63,7 +63,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job05_SceneChangeFadesWithLoadingTextThenShows()
+    public void SceneChangeFadesWithLoadingTextThenShows()
     {
         Do("click StartBtn", "wait 1", "click Level1Btn", "wait 0.47");
         Assert.Equal("MainScene", Scene);
@@ -77,7 +77,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job06_LevelStartsWithDialogueThenRewardThenControl()
+    public void LevelStartsWithDialogueThenRewardThenControl()
     {
         ToLevel(2, false);
         Assert.Equal(3, Enemies.Length);
@@ -93,7 +93,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job07_JoystickRunsAndTurnsThePlayerOnlyWithControl()
+    public void JoystickRunsAndTurnsThePlayerOnlyWithControl()
     {
         ToLevel(1, false);
         Do("drag Joystick 0 100", "wait 0.5", "release Joystick", "click Dialog", "click Dialog", "click Dialog", "wait 1.2");
@@ -111,7 +111,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job08_AttackChainsTheComboTowardTheNearestEnemy()
+    public void AttackChainsTheComboTowardTheNearestEnemy()
     {
         ToLevel(1);
         WalkUp();
@@ -125,7 +125,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job09_EnemiesFightBackShowDamageAndPayOnDeath()
+    public void EnemiesFightBackShowDamageAndPayOnDeath()
     {
         ToLevel(1);
         WalkUp();
@@ -143,7 +143,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job10_LastDeathWinsAndTakesControlAway()
+    public void LastDeathWinsAndTakesControlAway()
     {
         ToLevel(1);
         WalkUp();
@@ -158,7 +158,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job11_DeathOpensTheDiePanelAndReviveStartsOver()
+    public void DeathOpensTheDiePanelAndReviveStartsOver()
     {
         ToLevel(1);
         WalkUp();
@@ -178,7 +178,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job12_PotionsHealUntilNoneAreLeft()
+    public void PotionsHealUntilNoneAreLeft()
     {
         PlayerPrefs.SetInt("SmallDrug", 1);
         PlayerPrefs.SetInt("BigDrug", 1);
@@ -194,7 +194,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job13_PauseGoOnReplayAndBack()
+    public void PauseGoOnReplayAndBack()
     {
         ToLevel(1);
         Do("click PauseBtn", "drag Joystick 0 100", "wait 0.5");
@@ -215,7 +215,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job14_PanelsOpenOverTheHudAndCloseBackToIt()
+    public void PanelsOpenOverTheHudAndCloseBackToIt()
     {
         ToLevel(1);
         Do("click BagBtn");
@@ -233,13 +233,13 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job15_ParseXmlReadsNamesAndValues()
+    public void ParseXmlReadsNamesAndValues()
     {
         Assert.Equal("skill  Slash = 70level  Two = 80skill  Whirl", Deseriallizer.Instance.ParseXml("Skills"));
     }
 
     [Fact]
-    public void Job16_PoolsReuseWhatIsGivenBack()
+    public void PoolsReuseWhatIsGivenBack()
     {
         GameObject text = GameObjectPool.Instance.GetObj("DamageText");
         GameObjectPool.Instance.RecycleObj(text);
